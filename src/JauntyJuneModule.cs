@@ -63,7 +63,7 @@ namespace Celeste.Mod.JauntyJuneNorvanor
 				spinFrames.AddRange(spinFrames);
 				spinFrames.AddRange(spinFrames);
 
-				Dictionary<string, Monocle.Sprite.Animation> newAnimations = new Dictionary<string, Monocle.Sprite.Animation>()
+				JauntHeart.customAnimations = new Dictionary<string, Monocle.Sprite.Animation>()
 				{
 					["idle"] = new()
 					{
@@ -79,7 +79,6 @@ namespace Celeste.Mod.JauntyJuneNorvanor
 					}
 				};
 
-				JauntHeart.customAnimations = newAnimations;
 				// Shares the same Animation instance as "spin", so changes to one affect both.
 				JauntHeart.customAnimations.Add("fastspin", JauntHeart.customAnimations["spin"]);			//We do a little duplication
 			}
